@@ -100,7 +100,7 @@ public class BirdCreator : MonoBehaviour {
 		// Random.Range(0, 10) with int arguments gives 0 to 9: 6–9 kinematic (40%), 3–5 physics
 		// (30%), 0–2 fixed angle (30%).
 		if(random >= 6){
-			type = Global.BirdType.kenimatic;
+			type = Global.BirdType.normal;
 		}
 		else if(random >= 3){
 			type =Global.BirdType.physics;

@@ -25,6 +25,11 @@ public class GameStateController : MonoBehaviour {
 		//reset various golbal data
 		Restart ();
 
+		//the view bounds, read by the panels and the bird creator before any bird is made
+		BirdController.max_x = Camera.main.aspect * Camera.main.orthographicSize;
+		BirdController.min_x = -BirdController.max_x;
+		BirdController.max_y = Camera.main.orthographicSize;
+
 		//set the FPS without any restriction
 		Application.targetFrameRate = -1;
 

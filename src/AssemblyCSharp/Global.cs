@@ -47,7 +47,7 @@ namespace AssemblyCSharp
 
 		public enum BirdType
 		{
-			kenimatic,
+			normal,
 			physics,
 			fixedAngle
 		}
