@@ -124,7 +124,7 @@ namespace UnityEngine
 
         static string FilePath
         {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity-stand-in", "PlayerPrefs.txt"); }
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity-stand-in", "PlayerPrefs.txt"); }
         }
 
         static Dictionary<string, int> Saved()
@@ -152,7 +152,7 @@ namespace UnityEngine
         public static void DeleteAll()
         {
             unsaved.Clear();
-            File.Delete(FilePath);
+            if (File.Exists(FilePath)) File.Delete(FilePath);
         }
     }
 
