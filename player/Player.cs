@@ -36,7 +36,7 @@ public class Player
                 break;
             case "press/3":
             case "move/3":
-                Pointer(new Vector3(Number(words[1]), Number(words[2])), true);
+                Pointer(new Vector3(Number(words[1]), Number(words[2])), words[0] == "press" || Input.GetMouseButton(0));
                 break;
             case "release/1":
                 Pointer(Camera.main.ScreenToWorldPoint(Input.mousePosition), false);
