@@ -193,6 +193,8 @@ public class BirdController : MonoBehaviour {
             position.y += (force_direction.y / 6) * k.y;
             transform.position = position; // 增加初速度
             angulaVelocity_min = angulaVelocity / 2;
+            // The prefab's field is set before cloning so the copy shows this hit's bonus.
+            scoreUp.transform.GetChild(0).GetChild(0).GetComponent<ScoreUpDisplayController>().score = (int)Global.addScore; // 分数变化量显示
             ProcessScore();
             score_controller.SetScore(Global.score); // 分数显示
 
@@ -203,8 +205,6 @@ public class BirdController : MonoBehaviour {
             {
                 position.y = max_y - 1.4f;
             }
-            // The prefab's field is set before cloning so the copy shows this hit's bonus.
-            scoreUp.transform.GetChild(0).GetChild(0).GetComponent<ScoreUpDisplayController>().score = (int)Global.addScore; // 分数变化量显示
             Instantiate(scoreUp, position, Quaternion.identity);
 
             // 音效

@@ -198,7 +198,8 @@ public class PlayTests : PlayerTest
         var hit = new Collision2D { gameObject = ball, contacts = new[] { new ContactPoint2D { point = new Vector2(0, 3) } } };
         Global.addScore = 1.99f;
         bird.gameObject.SendMessage("OnCollisionEnter2D", hit);
-        Assert.Equal(1, Global.score);
+        Do("wait 0.02");
+        Assert.Equal((1, "+1"), (Global.score, Player.Drawn(Find("ScoreUpText"))));
         Global.addScore = 6.9f;
         BirdAt(0, 3).gameObject.SendMessage("OnCollisionEnter2D", hit);
         Near(7.2333f, Global.addScore, 0.0001f);
