@@ -10,7 +10,7 @@ using UnityEngine;
 /// </summary>
 public class Player
 {
-    public const float FrameTime = 1 / 60f;
+    const float FrameTime = 1 / 60f;
 
     public static void Main(string[] args)
     {
@@ -36,10 +36,10 @@ public class Player
                 break;
             case "press/3":
             case "move/3":
-                Pointer(new Vector3(Number(words[1]), Number(words[2])), words[0] == "press" || Input.GetMouseButton(0));
+                Pointer(Camera.main.WorldToScreenPoint(new Vector3(Number(words[1]), Number(words[2]))), words[0] == "press" || Input.GetMouseButton(0));
                 break;
             case "release/1":
-                Pointer(Camera.main.ScreenToWorldPoint(Input.mousePosition), false);
+                Pointer(Input.mousePosition, false);
                 break;
             case "send/3":
             case "send/4":
@@ -74,10 +74,10 @@ public class Player
         Scenes.FireEvents();
     }
 
-    /// <summary>The pointer at a world point, turned into pixels by the main camera, for one frame.</summary>
-    static void Pointer(Vector3 world, bool held)
+    /// <summary>The pointer's left button, held or not, at a point in pixels for one frame.</summary>
+    static void Pointer(Vector3 pixels, bool held)
     {
-        Engine.Pointer(Camera.main.WorldToScreenPoint(world), held);
+        Engine.Pointer(pixels, held);
         Frame();
     }
 

@@ -33,7 +33,11 @@ public static class Scenes
         foreach (ScoreUpController popup in Engine.sceneObjects.Select(o => o.GetComponent<ScoreUpController>()).Where(c => c != null).ToList())
         {
             if (!popups.ContainsKey(popup.gameObject)) popups[popup.gameObject] = Time.time;
-            else if (Time.time - popups[popup.gameObject] >= 1) popup.gameObject.SendMessage("DestroySelf");
+            else if (Time.time - popups[popup.gameObject] >= 1)
+            {
+                popup.gameObject.SendMessage("DestroySelf");
+                popups.Remove(popup.gameObject);
+            }
         }
     }
 

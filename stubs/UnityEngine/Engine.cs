@@ -93,9 +93,10 @@ namespace UnityEngine
                 invokes.Remove(call);
                 if (call.behaviour.gameObject.inScene) Run(call.behaviour, call.method, null);
             }
-            foreach (SpriteRenderer r in Live().SelectMany(o => o.GetComponents<SpriteRenderer>()).ToList())
+            Camera main = Camera.main;
+            foreach (SpriteRenderer r in objects.SelectMany(o => o.GetComponents<SpriteRenderer>()).ToList())
             {
-                bool visible = r.gameObject.activeInHierarchy && r.sprite != null && Camera.main != null && Camera.main.Sees(r.bounds);
+                bool visible = r.gameObject.activeInHierarchy && r.sprite != null && main != null && main.Sees(r.bounds);
                 if (r.wasVisible && !visible && r.gameObject.activeInHierarchy) Send(r.gameObject, "OnBecameInvisible", null);
                 r.wasVisible = visible;
             }

@@ -162,8 +162,8 @@ namespace UnityEngine
     /// </summary>
     public class AndroidJavaObject
     {
-        public readonly string className;
-        public readonly List<string> calls = new List<string>();
+        readonly string className;
+        readonly List<string> calls = new List<string>();
 
         public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
