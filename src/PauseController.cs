@@ -5,7 +5,7 @@ public class PauseController : MonoBehaviour {
 
     void Start () {
         // This sits one unit in from the bottom-left corner of the camera view. It relies on
-        // BirdController.Awake having already set the static bounds.
+        // GameStateController.Awake having already set the static bounds.
         transform.position = new Vector3(BirdController.min_x + 1, -BirdController.max_y + 1, 0);
 	}
 	

@@ -21,7 +21,7 @@ public class ScoreController : MonoBehaviour {
 
 	void Start () {
         // This anchors the panel half a unit in from the bottom-right corner. It uses the static
-        // bounds that BirdController.Awake sets.
+        // bounds that GameStateController.Awake sets.
         transform.parent.position = new Vector3(BirdController.max_x - 0.5f, -BirdController.max_y + 0.5f, 0);
         text_object.ClearText();
         score_string = score.ToString();

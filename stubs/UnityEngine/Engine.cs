@@ -247,7 +247,7 @@ namespace UnityEngine
             foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Component))
                 for (Type t = pair.Key.GetType(); t != typeof(Object); t = t.BaseType)
                     foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.Attributes.HasFlag(FieldAttributes.NotSerialized) && (f.IsPublic || t.Assembly == typeof(Engine).Assembly))
+                        if (!f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || t.Assembly == typeof(Engine).Assembly))
                             f.SetValue(pair.Value, Map(f.GetValue(pair.Key), map));
             loading = wasLoading;
             copy.name = original.name + "(Clone)";
