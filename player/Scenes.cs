@@ -72,15 +72,21 @@ public static class Scenes
         Make("Ads").AddComponent<AdsController>().showBannerView = showBannerView;
     }
 
-    /// <summary>The first child holds the up art.</summary>
-    static GameObject Button(string name, Transform parent, float x, float y, SumaryButtonController.ButtonLabel label)
+    /// <summary>A button whose first child holds the up art, pressed on its collider.</summary>
+    static GameObject Button(string name, Transform parent, float x, float y)
     {
         GameObject button = Make(name, parent, x, y);
         Make(name + "Art", button.transform, 0, 0, Art(name.ToLower(), 1.6f, 0.6f));
+        button.AddComponent<BoxCollider2D>().size = new Vector2(1.6f, 0.6f);
+        return button;
+    }
+
+    static GameObject Button(string name, Transform parent, float x, float y, SumaryButtonController.ButtonLabel label)
+    {
+        GameObject button = Button(name, parent, x, y);
         SumaryButtonController controller = button.AddComponent<SumaryButtonController>();
         controller.label = label;
         controller.button_down = Art(name.ToLower() + "_down", 1.6f, 0.6f);
-        button.AddComponent<BoxCollider2D>().size = new Vector2(1.6f, 0.6f);
         return button;
     }
 
@@ -106,12 +112,9 @@ public static class Scenes
         ui.AddComponent<UIController>().UIGroup = group;
         ui.AddComponent<AudioSource>().clip = Clip("intro");
         group.AddComponent<Animator>();
-        GameObject play = Make("Play", group.transform, 0, -1);
-        Make("PlayArt", play.transform, 0, 0, Art("play", 1.6f, 0.6f));
-        ButtonController controller = play.AddComponent<ButtonController>();
-        controller.label = ButtonController.ButtonLabel.Play;
-        controller.button_down = Art("play_down", 1.6f, 0.6f);
-        play.AddComponent<BoxCollider2D>().size = new Vector2(1.6f, 0.6f);
+        ButtonController play = Button("Play", group.transform, 0, -1).AddComponent<ButtonController>();
+        play.label = ButtonController.ButtonLabel.Play;
+        play.button_down = Art("play_down", 1.6f, 0.6f);
         Ads(true);
     }
 

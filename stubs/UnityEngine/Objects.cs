@@ -198,25 +198,25 @@ namespace UnityEngine
 
         public float aspect { get { return (float)Screen.width / Screen.height; } }
 
+        /// <summary>Half the view's width and height in world units.</summary>
+        Vector2 half { get { return new Vector2(orthographicSize * aspect, orthographicSize); } }
+
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
             Vector3 c = transform.position;
-            float h = orthographicSize, w = h * aspect;
-            return new Vector3(c.x + (p.x / Screen.width * 2 - 1) * w, c.y + (p.y / Screen.height * 2 - 1) * h, c.z + p.z);
+            return new Vector3(c.x + (p.x / Screen.width * 2 - 1) * half.x, c.y + (p.y / Screen.height * 2 - 1) * half.y, c.z + p.z);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
             Vector3 c = transform.position;
-            float h = orthographicSize, w = h * aspect;
-            return new Vector3(((p.x - c.x) / w + 1) / 2 * Screen.width, ((p.y - c.y) / h + 1) / 2 * Screen.height, p.z - c.z);
+            return new Vector3(((p.x - c.x) / half.x + 1) / 2 * Screen.width, ((p.y - c.y) / half.y + 1) / 2 * Screen.height, p.z - c.z);
         }
 
         internal bool Sees(Bounds b)
         {
             Vector3 c = transform.position;
-            float h = orthographicSize, w = h * aspect;
-            return Math.Abs(b.center.x - c.x) < w + b.size.x / 2 && Math.Abs(b.center.y - c.y) < h + b.size.y / 2;
+            return Math.Abs(b.center.x - c.x) < half.x + b.size.x / 2 && Math.Abs(b.center.y - c.y) < half.y + b.size.y / 2;
         }
     }
 }
