@@ -115,11 +115,12 @@ namespace UnityEngine
             }
         }
 
-        static List<GameObject> Live() { return objects.Where(o => o.activeInHierarchy).ToList(); }
+        internal static List<GameObject> Live() { return objects.Where(o => o.activeInHierarchy).ToList(); }
 
         static void PointerMessages()
         {
-            Vector3 point = Camera.main == null ? Vector3.zero : Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Camera main = Camera.main;
+            Vector3 point = main == null ? Vector3.zero : main.ScreenToWorldPoint(Input.mousePosition);
             bool moved = Input.mousePosition != lastPointer;
             lastPointer = Input.mousePosition;
             if (Input.down)

@@ -133,7 +133,7 @@ namespace UnityEngine
         /// <summary>Moves the bodies, then sends OnCollisionEnter2D for each pair that starts to overlap.</summary>
         internal static void Step(float dt)
         {
-            List<GameObject> live = Engine.sceneObjects.Where(o => o.activeInHierarchy).ToList();
+            List<GameObject> live = Engine.Live();
             foreach (Rigidbody2D body in live.SelectMany(o => o.GetComponents<Rigidbody2D>()).ToList()) body.Step(dt);
             List<Collider2D> colliders = live.SelectMany(o => o.GetComponents<Collider2D>()).Where(c => c.enabled).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
