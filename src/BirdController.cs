@@ -57,12 +57,18 @@ public class BirdController : MonoBehaviour {
 
         // These static view bounds are shared by other scripts and are written by every bird's
         // Awake.
-        max_x = Camera.main.aspect * Camera.main.orthographicSize;
-        min_x = -max_x;
-        max_y = Camera.main.orthographicSize;
+        SetViewBounds();
         score_controller = GameObject.Find("ScorePanel").transform.GetChild(0).GetComponent<ScoreController>();
         audioSource = GameObject.Find("GameStateController").GetComponent<AudioSource>();
     }
+    /// <summary>The static view bounds, from the main camera.</summary>
+    public static void SetViewBounds()
+    {
+        max_x = Camera.main.aspect * Camera.main.orthographicSize;
+        min_x = -max_x;
+        max_y = Camera.main.orthographicSize;
+    }
+
     public void StartLaugh()
     {
         if (state != Global.BirdState.flying)

@@ -26,9 +26,7 @@ public class GameStateController : MonoBehaviour {
 		Restart ();
 
 		//the view bounds, read by the panels and the bird creator before any bird is made
-		BirdController.max_x = Camera.main.aspect * Camera.main.orthographicSize;
-		BirdController.min_x = -BirdController.max_x;
-		BirdController.max_y = Camera.main.orthographicSize;
+		BirdController.SetViewBounds ();
 
 		//set the FPS without any restriction
 		Application.targetFrameRate = -1;
