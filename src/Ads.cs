@@ -21,6 +21,10 @@ public static class Ads {
 
 	public static string PublisherId = "YOUR_AD_UNIT_ID";
 
+	//Ad unit ID for interstitial
+
+	public static string InterstitialId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+
 
 	//banner view on the main scene
 
@@ -51,7 +55,10 @@ public static class Ads {
 	//call this method to request an interstitial ad
 
 	public static void RequestInterstitial() {
-		interstitial = new InterstitialAd(PublisherId);
+		if (interstitial != null) {
+			interstitial.Destroy ();
+		}
+		interstitial = new InterstitialAd(InterstitialId);
 
 		AdRequest request = new AdRequest.Builder ()
 			.AddTestDevice (testDeviceId)

@@ -82,6 +82,7 @@ public class MenuTests : PlayerTest
             Do("wait 0.1");
             Assert.Equal(Global.MainScene, Engine.scene);
         }
+        Printed(); // the replay's scene load destroys the shown interstitial for a new one
         Start(Global.SumaryScene);
         Find("Replay").GetComponent<SumaryButtonController>().label = SumaryButtonController.ButtonLabel.Play;
         Do("wait 1.1", "press -1.8 -2", "release", "wait 0.55");

@@ -1,6 +1,7 @@
 // Stand-in for the ad plug-in's classes that src/ uses and does not hold: there is no ad service
 // here, so loading an ad only marks it loaded, and showing, hiding or destroying one prints a line.
 using System;
+using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
@@ -19,13 +20,28 @@ namespace GoogleMobileAds.Api
         }
     }
 
+    // An ad unit serves one format: the first format loaded from it, so a request of another
+    // format from the same unit fails.
+    static class AdUnits
+    {
+        static readonly Dictionary<string, Type> formats = new Dictionary<string, Type>();
+
+        public static bool Serves(string adUnitId, Type format)
+        {
+            return formats.TryAdd(adUnitId, format) || formats[adUnitId] == format;
+        }
+    }
+
     public class BannerView
     {
         public event EventHandler<EventArgs> AdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+        readonly string adUnitId;
 
-        public void LoadAd(AdRequest request) { }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.adUnitId = adUnitId; }
+
+        // No load event is raised.
+        public void LoadAd(AdRequest request) { AdUnits.Serves(adUnitId, typeof(BannerView)); }
 
         public void Show() { Console.WriteLine("ad: banner shown"); }
 
@@ -37,10 +53,11 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         bool loaded;
+        readonly string adUnitId;
 
-        public InterstitialAd(string adUnitId) { }
+        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
 
-        public void LoadAd(AdRequest request) { loaded = true; }
+        public void LoadAd(AdRequest request) { loaded = AdUnits.Serves(adUnitId, typeof(InterstitialAd)); }
 
         public bool IsLoaded() { return loaded; }
 
