@@ -228,7 +228,7 @@ public class BirdController : MonoBehaviour {
         Global.score += (int)Global.addScore;
         if (Global.addScore < 7.0f)
         {
-            Global.addScore += 0.3333f;
+            Global.addScore += 1f / 3;
         }
     }
 
