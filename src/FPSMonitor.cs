@@ -31,8 +31,9 @@ public class FPSMonitor : MonoBehaviour {
 	{
 		timeleft -= Time.deltaTime;
 		// Sums per-frame FPS weighted by timeScale, e.g. 0.02 s frames add 50 each; while paused
-		// the sum stays 0.
-		accum += Time.timeScale / Time.deltaTime;
+		// the frame time is 0 and the sum stays 0.
+		if (Time.deltaTime > 0)
+			accum += Time.timeScale / Time.deltaTime;
 		++frames;
 
 		if(timeleft <= 0.0)
