@@ -109,8 +109,9 @@ public class TextObject : MonoBehaviour
 
 		for (int i = 0; i < max_length; i++)
 		{
-			// Counts every slot, so text_space is added max_length times.
-			width += char_object[i].GetComponent<SpriteRenderer>().bounds.size.x + text_space;
+			// Counts only the slots that show a glyph; blank ones add no text_space.
+			if (char_object[i].GetComponent<SpriteRenderer>().sprite != null)
+				width += char_object[i].GetComponent<SpriteRenderer>().bounds.size.x + text_space;
 		}
 
 		return width;
