@@ -173,7 +173,7 @@ public class GameStateController : MonoBehaviour {
 	//load the summary scene
 	public void DestroyAll() {         
 		// The summary scene is loaded by name and must be in the build settings.
-		Application.LoadLevel ("scene_sumary");
+		Application.LoadLevel (Global.SumaryScene);
 	}
 
 }
