@@ -52,7 +52,7 @@ public class BandDraggingController : MonoBehaviour { // 该对象的transform.p
         // 4 sprites gives 0.65 per step.
         pad_delta = 2.6f / number_of_pad_transform;
 
-        Vector3 v = na_top.transform.position; // [unused]
+        Vector3 v = na_top.transform.position;
         padRenderer = pad.GetComponent<SpriteRenderer>();
         pad0 = padRenderer.sprite;
 
@@ -134,7 +134,7 @@ public class BandDraggingController : MonoBehaviour { // 该对象的transform.p
     private void DrawBand(Vector3 mouse)
     {
         // The two half-bands meet 0.4 units either side of the pad centre.
-        left_controller.drawBand(left_pivot.x, left_pivot.y, mouse.x - 0.4f, mouse.y); // [magic]
+        left_controller.drawBand(left_pivot.x, left_pivot.y, mouse.x - 0.4f, mouse.y);
         right_controller.drawBand(right_pivot.x, right_pivot.y, mouse.x + 0.4f, mouse.y);
     }
     float distance;
