@@ -43,10 +43,10 @@ public class BallDragController : MonoBehaviour{
         right_pivot = RightPivot.transform.position;
         middle = (left_pivot + right_pivot) / 2;
         debug = GameObject.Find("Debug");
-        AudioSource[] t = gameStateController.GetComponents<AudioSource>();
+        AudioSource[] sources = gameStateController.GetComponents<AudioSource>();
         // The second AudioSource on the state controller is the whoosh sound, so that object needs
         // at least two sources.
-        audioSource = t[1];
+        audioSource = sources[1];
     }
     void OnEnable()
     {
@@ -156,13 +156,13 @@ public class BallDragController : MonoBehaviour{
     void OnMiss()// 得分清零
     {
         // The birds laugh only when ResetAddScore returns true.
-        bool flag = Global.ResetAddScore();
-        if (flag)
+        bool active = Global.ResetAddScore();
+        if (active)
         {
-            GameObject[] t = GameObject.FindGameObjectsWithTag("Bird");
-            foreach (GameObject u in t)
+            GameObject[] birds = GameObject.FindGameObjectsWithTag("Bird");
+            foreach (GameObject bird in birds)
             {
-                BirdController bc = u.GetComponent<BirdController>();
+                BirdController bc = bird.GetComponent<BirdController>();
                 if (bc != null)
                 {
                     bc.StartLaugh();

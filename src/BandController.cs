@@ -7,11 +7,11 @@ public class BandController : MonoBehaviour {
 
     public void setBallPosition()
     {
-        Vector3 t = ball.transform.position;
+        Vector3 position = ball.transform.position;
         // The fixed y is -1.2. StartPlayback is used to hold the last frame.
-        t.y = -1.2f;
+        position.y = -1.2f;
         ball.GetComponent<Animator>().StartPlayback();// for last frame
-        ball.transform.position = t;
+        ball.transform.position = position;
     }
     void Start () {
         Animation anim = GetComponent<Animation>();

@@ -118,7 +118,7 @@ public class BirdController : MonoBehaviour {
     float RotateBird(Vector2 contactPoint)
     {
         int target_degree;
-        int random_degree;
+        int final_degree;
         if (contactPoint.x > transform.position.x)
         {
             if (transform.localScale.x < 0)
@@ -126,12 +126,12 @@ public class BirdController : MonoBehaviour {
                 // The return value is the final angle used by fixedAngle birds. For example, 360
                 // makes the lerp settle at a full turn.
                 target_degree = -60;
-                random_degree = 0;
+                final_degree = 0;
             }
             else
             {
                 target_degree = 120;
-                random_degree = 360;
+                final_degree = 360;
             }
         }
         else
@@ -139,16 +139,16 @@ public class BirdController : MonoBehaviour {
             if (transform.localScale.x < 0)
             {
                 target_degree = -120;
-                random_degree = -360;
+                final_degree = -360;
             }
             else
             {
                 target_degree = 60;
-                random_degree = 0;
+                final_degree = 0;
             }
         }
         transform.rotation = Quaternion.Euler(0, 0, target_degree);
-        return random_degree;
+        return final_degree;
     }
     void OnCollisionEnter2D(Collision2D coll) {
         Debug.Log("bird collision " + coll.gameObject.name);
