@@ -19,7 +19,7 @@ public class SumaryButtonController : MonoBehaviour
 
 	private Sprite button_up;
 	private SpriteRenderer button_renderer;
-	public SumaryButtonController.ButtonLabel label;
+	public ButtonLabel label;
 
 	void Awake()
 	{
@@ -80,11 +80,11 @@ public class SumaryButtonController : MonoBehaviour
 		
 		else if (label == ButtonLabel.Share)
 		{
-			AssemblyCSharp.Global.ShareApp();
+			Global.ShareApp();
 		}
 		else if (label == ButtonLabel.Rate)
 		{
-			AssemblyCSharp.Global.RateApp();
+			Global.RateApp();
 		}
 	}
 
