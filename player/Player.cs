@@ -66,7 +66,8 @@ public class Player
         return word;
     }
 
-    static GameObject Object(string name) { return Engine.sceneObjects.FirstOrDefault(o => o.name == name); }
+    /// <summary>The scene's first object of that name, active or not.</summary>
+    public static GameObject Object(string name) { return Engine.sceneObjects.FirstOrDefault(o => o.name == name); }
 
     static void Frame()
     {

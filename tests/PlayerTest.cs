@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using AssemblyCSharp;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -47,7 +46,7 @@ public abstract class PlayerTest
         return text;
     }
 
-    protected static GameObject Find(string name) { return Engine.sceneObjects.FirstOrDefault(o => o.name == name); }
+    protected static GameObject Find(string name) { return Player.Object(name); }
 
     protected static GameObject[] Birds() { return GameObject.FindGameObjectsWithTag("Bird"); }
 
